@@ -69,6 +69,14 @@ namespace Nolics.ORMapper.Base
         /// Gets the SQL type of the column.
         /// </summary>
         internal abstract string SqlType { get; }
+
+        /// <summary>
+        /// Converts a stored value to <typeparamref name="T"/>; null and DBNull give its default.
+        /// </summary>
+        internal static T FromDS<T>(object value)
+        {
+            return value == null || value is DBNull ? default(T) : (T)Convert.ChangeType(value, typeof(T), System.Globalization.CultureInfo.InvariantCulture);
+        }
     }
 
     /// <summary>
@@ -138,7 +146,7 @@ namespace Nolics.ORMapper.Base
         /// </summary>
         public static DateTime ValueFromDS(object value)
         {
-            return value == null || value is DBNull ? default(DateTime) : Convert.ToDateTime(value, System.Globalization.CultureInfo.InvariantCulture);
+            return FromDS<DateTime>(value);
         }
 
         /// <summary>
@@ -165,7 +173,7 @@ namespace Nolics.ORMapper.Base
         /// </summary>
         public static int ValueFromDS(object value)
         {
-            return value == null || value is DBNull ? 0 : Convert.ToInt32(value, System.Globalization.CultureInfo.InvariantCulture);
+            return FromDS<int>(value);
         }
 
         /// <summary>
@@ -202,7 +210,7 @@ namespace Nolics.ORMapper.Base
         /// </summary>
         public static decimal ValueFromDS(object value)
         {
-            return value == null || value is DBNull ? 0m : Convert.ToDecimal(value, System.Globalization.CultureInfo.InvariantCulture);
+            return FromDS<decimal>(value);
         }
 
         /// <summary>

@@ -124,12 +124,14 @@ namespace Nolics.ORMapper.Base
             }
 
             string key = Where(map.Keys, map.Keys.Select(k => data.Originals[k]), values);
-            List<string> changed = data.Names.Where(n => !object.Equals(data.Values[n], data.Originals[n])).ToList();
             if (obj.CurrentState == OdbObjectStates.Deleted)
             {
                 Execute(connection, "DELETE FROM " + map.Table + key, values);
+                return;
             }
-            else if (changed.Count > 0)
+
+            List<string> changed = data.Names.Where(n => !object.Equals(data.Values[n], data.Originals[n])).ToList();
+            if (changed.Count > 0)
             {
                 string set = string.Join(", ", changed.Select((n, i) => n + " = @p" + (values.Count + i)));
                 values.AddRange(changed.Select(n => data.Values[n]));
