@@ -141,6 +141,9 @@ namespace Telerik.CrawlerSitemaps.Data.Tests
             Assert.Null(provider.GetNode("http://delete.test/0"));
             provider.DeleteNode(provider.GetNode("http://delete.test/1").ID);
             Assert.Equal(2, provider.GetNodes().Count);
+            provider.DeleteNode(Guid.NewGuid());
+            provider.DeleteNode(Guid.Empty);
+            Assert.Equal(2, provider.GetNodes().Count);
             provider.DeleteNodes(provider.GetNodes());
             Assert.Empty(provider.GetNodes());
         }

@@ -131,8 +131,10 @@ namespace Telerik.CrawlerSitemaps.Data.Providers
         /// <param name="id">The identifier of the node to delete.</param>
         public override void DeleteNode(Guid id)
         {
-            // Get Node then delete it.
-            this.DeleteNode(this.GetNode(id));
+            // Get Node then delete it; an id with no stored node leaves nothing to delete.
+            ICrawlerNode node = this.GetNode(id);
+            if (node != null)
+                this.DeleteNode(node);
         }
 
         /// <summary>
