@@ -111,8 +111,8 @@ namespace Telerik.CrawlerSitemaps.Data.Model
 			{
 				// Application and ID make up the primary key, so their setters use the key-field
 				// assignment check instead of the plain one.
-				Nolics.ORMapper.Base.OdbClassHelper.CheckCPAssign((Nolics.ORMapper.Base.IOdbView) this, "Application", _fld__Application, value);
-				_fld__Application = (string)value;
+				Nolics.ORMapper.Base.OdbClassHelper.CheckCPAssign(this, "Application", _fld__Application, value);
+				_fld__Application = value;
 				FirePropertyChanged("Application");
 			}
 		}
@@ -135,8 +135,8 @@ namespace Telerik.CrawlerSitemaps.Data.Model
 			set
 			{
 				// The ID is part of the primary key together with Application.
-				Nolics.ORMapper.Base.OdbClassHelper.CheckCPAssign((Nolics.ORMapper.Base.IOdbView) this, "ID", _fld__ID, value);
-				_fld__ID = (Guid)value;
+				Nolics.ORMapper.Base.OdbClassHelper.CheckCPAssign(this, "ID", _fld__ID, value);
+				_fld__ID = value;
 				FirePropertyChanged("ID");
 			}
 		}
@@ -156,8 +156,8 @@ namespace Telerik.CrawlerSitemaps.Data.Model
 			get	{ return _fld__ItemPageId; }
 			set
 			{
-				Nolics.ORMapper.Base.OdbClassHelper.CheckAssign((Nolics.ORMapper.Base.IOdbView) this, "ItemPageId", _fld__ItemPageId, value);
-				_fld__ItemPageId = (Guid)value;
+				Nolics.ORMapper.Base.OdbClassHelper.CheckAssign(this, "ItemPageId", _fld__ItemPageId, value);
+				_fld__ItemPageId = value;
 				FirePropertyChanged("ItemPageId");
 			}
 		}
@@ -177,8 +177,8 @@ namespace Telerik.CrawlerSitemaps.Data.Model
 			get	{ return _fld__ItemId; }
 			set
 			{
-				Nolics.ORMapper.Base.OdbClassHelper.CheckAssign((Nolics.ORMapper.Base.IOdbView) this, "ItemId", _fld__ItemId, value);
-				_fld__ItemId = (Guid)value;
+				Nolics.ORMapper.Base.OdbClassHelper.CheckAssign(this, "ItemId", _fld__ItemId, value);
+				_fld__ItemId = value;
 				FirePropertyChanged("ItemId");
 			}
 		}
@@ -198,8 +198,8 @@ namespace Telerik.CrawlerSitemaps.Data.Model
 			get	{ return _fld__Url; }
 			set
 			{
-				Nolics.ORMapper.Base.OdbClassHelper.CheckAssign((Nolics.ORMapper.Base.IOdbView) this, "Url", _fld__Url, value);
-				_fld__Url = (string)value;
+				Nolics.ORMapper.Base.OdbClassHelper.CheckAssign(this, "Url", _fld__Url, value);
+				_fld__Url = value;
 				FirePropertyChanged("Url");
 			}
 		}
@@ -219,8 +219,8 @@ namespace Telerik.CrawlerSitemaps.Data.Model
 			get	{ return _fld__LastModified; }
 			set
 			{
-				Nolics.ORMapper.Base.OdbClassHelper.CheckAssign((Nolics.ORMapper.Base.IOdbView) this, "LastModified", _fld__LastModified, value);
-				_fld__LastModified = (DateTime)value;
+				Nolics.ORMapper.Base.OdbClassHelper.CheckAssign(this, "LastModified", _fld__LastModified, value);
+				_fld__LastModified = value;
 				FirePropertyChanged("LastModified");
 			}
 		}
@@ -240,8 +240,8 @@ namespace Telerik.CrawlerSitemaps.Data.Model
 			get	{ return _fld__ChangeFrequency; }
 			set
 			{
-				Nolics.ORMapper.Base.OdbClassHelper.CheckAssign((Nolics.ORMapper.Base.IOdbView) this, "ChangeFrequency", _fld__ChangeFrequency, value);
-				_fld__ChangeFrequency = (int)value;
+				Nolics.ORMapper.Base.OdbClassHelper.CheckAssign(this, "ChangeFrequency", _fld__ChangeFrequency, value);
+				_fld__ChangeFrequency = value;
 				FirePropertyChanged("ChangeFrequency");
 			}
 		}
@@ -263,8 +263,8 @@ namespace Telerik.CrawlerSitemaps.Data.Model
 			// point and one after, e.g. 0.5 or 1.0.
 			set
 			{
-				Nolics.ORMapper.Base.OdbClassHelper.CheckAssign((Nolics.ORMapper.Base.IOdbView) this, "Priority", _fld__Priority, value);
-				_fld__Priority = (decimal)value;
+				Nolics.ORMapper.Base.OdbClassHelper.CheckAssign(this, "Priority", _fld__Priority, value);
+				_fld__Priority = value;
 				FirePropertyChanged("Priority");
 			}
 		}

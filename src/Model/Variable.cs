@@ -63,8 +63,8 @@ namespace Telerik.CrawlerSitemaps.Data.Model
 			get	{ return _fld__Application; }
 			set
 			{
-				Nolics.ORMapper.Base.OdbClassHelper.CheckCPAssign((Nolics.ORMapper.Base.IOdbView) this, "Application", _fld__Application, value);
-				_fld__Application = (string)value;
+				Nolics.ORMapper.Base.OdbClassHelper.CheckCPAssign(this, "Application", _fld__Application, value);
+				_fld__Application = value;
 				FirePropertyChanged("Application");
 			}
 		}
@@ -79,8 +79,8 @@ namespace Telerik.CrawlerSitemaps.Data.Model
 			get	{ return _fld__Name; }
 			set
 			{
-				Nolics.ORMapper.Base.OdbClassHelper.CheckCPAssign((Nolics.ORMapper.Base.IOdbView) this, "Name", _fld__Name, value);
-				_fld__Name = (string)value;
+				Nolics.ORMapper.Base.OdbClassHelper.CheckCPAssign(this, "Name", _fld__Name, value);
+				_fld__Name = value;
 				FirePropertyChanged("Name");
 			}
 		}
@@ -94,8 +94,8 @@ namespace Telerik.CrawlerSitemaps.Data.Model
 			get	{ return _fld__Value; }
 			set
 			{
-				Nolics.ORMapper.Base.OdbClassHelper.CheckAssign((Nolics.ORMapper.Base.IOdbView) this, "Value", _fld__Value, value);
-				_fld__Value = (string)value;
+				Nolics.ORMapper.Base.OdbClassHelper.CheckAssign(this, "Value", _fld__Value, value);
+				_fld__Value = value;
 				FirePropertyChanged("Value");
 			}
 		}
