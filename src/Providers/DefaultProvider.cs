@@ -65,18 +65,18 @@ namespace Telerik.CrawlerSitemaps.Data.Providers
 
             // Only objects that implement the mapper interface can be stored; any other
             // ICrawlerNode implementation is rejected before a transaction is touched.
-            IOdbClass dockNode = node as IOdbClass;
-            if (dockNode == null)
+            IOdbClass odbNode = node as IOdbClass;
+            if (odbNode == null)
                 throw new NotSupportedException(string.Format(Messages.NotSupportedType, node.GetType().Name));
 
             // A transient node has no provider yet, so the ownership check applies only to nodes
             // already attached; saving a node loaded through another provider would write it to
             // the wrong store.
-            if (dockNode.CurrentState != OdbObjectStates.Transient && dockNode.Provider != this.odbProvider)
+            if (odbNode.CurrentState != OdbObjectStates.Transient && odbNode.Provider != this.odbProvider)
                 throw new InvalidOperationException(Resources.Messages.ItemBelongsToOtherProvider);
 
             // Dont lose fetiches of perviously joined transaction
-            Transaction transaction = dockNode.CurrentTransaction;
+            Transaction transaction = odbNode.CurrentTransaction;
             // A node returned by GetNode(Guid) already sits in a transaction it joined on load, so
             // that one is committed as is; a new transaction is started only for detached nodes.
             if (transaction == null)
@@ -84,10 +84,10 @@ namespace Telerik.CrawlerSitemaps.Data.Providers
                 transaction = new Transaction();
                 // Transient nodes are inserted under this provider, while loaded nodes are joined
                 // so their changed fields are written back.
-                if (dockNode.CurrentState == OdbObjectStates.Transient)
-                    transaction.Create(dockNode, this.odbProvider);
+                if (odbNode.CurrentState == OdbObjectStates.Transient)
+                    transaction.Create(odbNode, this.odbProvider);
                 else
-                    transaction.Join(dockNode);
+                    transaction.Join(odbNode);
             }
 
             // Commit runs in both paths, so a node that was already in a transaction is committed
@@ -107,21 +107,21 @@ namespace Telerik.CrawlerSitemaps.Data.Providers
             if (node == null)
                 throw new ArgumentNullException("node");
 
-            IOdbClass dockNode = node as IOdbClass;
-            if (dockNode == null)
+            IOdbClass odbNode = node as IOdbClass;
+            if (odbNode == null)
                 throw new NotSupportedException(string.Format(Messages.NotSupportedType, node.GetType().Name));
             // Unlike SaveNode, this check has no exception for transient nodes: a node never saved
             // has no provider and fails here.
-            if (dockNode.Provider != this.odbProvider)
+            if (odbNode.Provider != this.odbProvider)
                 throw new InvalidOperationException(Resources.Messages.ItemBelongsToOtherProvider);
 
             // Dont lose fetiches of perviously joined transaction
-            Transaction transaction = dockNode.CurrentTransaction;
+            Transaction transaction = odbNode.CurrentTransaction;
             // The node's own transaction is reused when present, so changes made to it since
             // loading are committed together with the delete.
             if (transaction == null)
                 transaction = new Transaction();
-            transaction.Delete(dockNode);
+            transaction.Delete(odbNode);
             transaction.Commit();
         }
 
